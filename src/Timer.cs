@@ -1,0 +1,20 @@
+using System;
+
+/// <summary>
+/// Wall-clock stopwatch based on DateTime.Now, so system clock changes affect it.
+/// </summary>
+public class Timer {
+	private DateTime startTime;
+	
+	public Timer()
+		{ Reset(); }
+	
+	public void Reset()
+		{ startTime = DateTime.Now; }
+	
+	public float ElapsedSeconds() {
+		TimeSpan ts = DateTime.Now.Subtract(startTime);
+		// A TimeSpan tick is 100 ns, so 10,000,000 ticks make one second.
+		return ts.Ticks / 10000000.0f;
+	}
+}
