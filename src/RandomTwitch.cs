@@ -14,8 +14,7 @@ public class RandomTwitch : MonoBehaviour {
 	}
 
     void Twitch() {
-        // Always uses twitchForceMax; twitchForceMin is not read.
-        rigidbody.AddTorque(Random.onUnitSphere * twitchForceMax);
+        rigidbody.AddTorque(Random.onUnitSphere * Random.Range(twitchForceMin, twitchForceMax));
         Invoke("Twitch", Random.Range(timeMinimum, timeMaximum));
     }
 }
