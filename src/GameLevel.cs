@@ -1,10 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// Values follow the order the game moves through its screens.
+/// </summary>
 public enum GameLevel
 {
-	/// <summary>
-	/// Values follow the order the game moves through its screens.
-	/// </summary>
 	Loading,
 	Title,
 	Credits,
