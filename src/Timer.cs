@@ -14,7 +14,6 @@ public class Timer {
 	
 	public float ElapsedSeconds() {
 		TimeSpan ts = DateTime.Now.Subtract(startTime);
-		// A TimeSpan tick is 100 ns, so 10,000,000 ticks make one second.
-		return ts.Ticks / 10000000.0f;
+		return ts.Ticks / (float)TimeSpan.TicksPerSecond;
 	}
 }
