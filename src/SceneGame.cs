@@ -33,14 +33,14 @@ public class SceneGame : MonoBehaviour {
     /// can finish.
     /// </summary>
     IEnumerator ClearBoard() {
-        GameObject b1 = GameObject.Find("Button - Reset Level");
-        b1.SendMessage("Fly", false);
+        GameObject buttonReset = GameObject.Find("Button - Reset Level");
+        buttonReset.SendMessage("Fly", false);
 
-        GameObject b2 = GameObject.Find("Button - Next Level");
-        b2.SendMessage("Fly", false);
+        GameObject buttonNext = GameObject.Find("Button - Next Level");
+        buttonNext.SendMessage("Fly", false);
 
-        GameObject b3 = GameObject.Find("GUI - Bottom Parent");
-        b3.SendMessage("Fly", false);
+        GameObject guiBottom = GameObject.Find("GUI - Bottom Parent");
+        guiBottom.SendMessage("Fly", false);
 
         GameObject flyRoundClear = GameObject.Find("GUI - Round Clear");
         FadeInText fadeRoundClear = flyRoundClear.GetComponent(typeof(FadeInText)) as FadeInText;

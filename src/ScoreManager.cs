@@ -57,15 +57,15 @@ public class ScoreManager : MonoBehaviour {
             FadeInText fit = guiParent.GetComponent(typeof(FadeInText)) as FadeInText;
             fit.enabled = true;
 
-            GameObject b0 = GameObject.Find("GUI - No Pies");
-            FadeInText ui0 = b0.GetComponent(typeof(FadeInText)) as FadeInText;
-            ui0.speed = -0.6f;
+            GameObject noPies = GameObject.Find("GUI - No Pies");
+            FadeInText fadeNoPies = noPies.GetComponent(typeof(FadeInText)) as FadeInText;
+            fadeNoPies.speed = -0.6f;
 
-            GameObject b2 = GameObject.Find("Button - Next Level");
-            b2.SendMessage("Fly", true);
+            GameObject buttonNext = GameObject.Find("Button - Next Level");
+            buttonNext.SendMessage("Fly", true);
 
-            GameObject b1 = GameObject.Find("Button - Reset Level");
-            b1.SendMessage("Fly", false);
+            GameObject buttonReset = GameObject.Find("Button - Reset Level");
+            buttonReset.SendMessage("Fly", false);
         }
     }
 
@@ -107,8 +107,8 @@ public class ScoreManager : MonoBehaviour {
             fit.enabled = true;
             fit.speed = 0.3f;
 
-            GameObject b1 = GameObject.Find("Button - Reset Level");
-            b1.SendMessage("Fly", true);
+            GameObject buttonReset = GameObject.Find("Button - Reset Level");
+            buttonReset.SendMessage("Fly", true);
         }
     }
 
