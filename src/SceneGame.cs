@@ -13,8 +13,7 @@ public class SceneGame : MonoBehaviour {
     /// Button handlers are invoked by name through messages.
     /// </summary>
     void ButtonStart() {
-        LevelNormalSkeet lns = LevelNormalSkeet.instance;
-        lns.startFlag = true;
+        LevelNormalSkeet.instance.startFlag = true;
     }
 
     void ButtonReset() {
@@ -22,8 +21,7 @@ public class SceneGame : MonoBehaviour {
     }
 
     void ButtonNext() {
-        LevelNormalSkeet lns = LevelNormalSkeet.instance;
-        lns.IncrementLevel();
+        LevelNormalSkeet.instance.IncrementLevel();
 
         Game.LoadLevel(GameLevel.Game);
     }
